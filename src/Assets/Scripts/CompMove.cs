@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum CompMove{None, Split, Upgrade, Supply, Attack};

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GameOnClick : MonoBehaviour
+{
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetMouseButtonDown(0))
+			Application.LoadLevel("game");
+	}
+}
