@@ -80,6 +80,8 @@ public static class CellHolder {
 	public static void Clear(){
 		if(inited){
 			inited = false;
+			selected = new GridPosition(-1, -1);
+			extraFood = 0;
 			hits = null;
 			blocked.Clear();
 			blocked = null;
@@ -125,7 +127,7 @@ public static class CellHolder {
 	/// <param name="cell">all the information that the cell contains</param>
 	/// <param name="player">should the cell be player's or not</param>
 	/// <returns>If the generation was successful returns true otherwise returns false</returns>
-	public static bool instantiateNewCell(int posX, int posY, Cell cell, bool player, AIBehaviour behaviour){
+	public static bool instantiateNewCell(int posX, int posY, Cell cell, bool player, AIBehaviour behaviour = null){
 		Init();
 		if(cells[posY, posX] != null) return false;
 		GameObject cellObj = (GameObject) Object.Instantiate(cell.baseObject);
@@ -392,11 +394,11 @@ public static class CellHolder {
 					{
 						MoveCell(cells[i, j], moveType.actionX, moveType.actionY);
 					}
-					else if(cells[i, j].GetCurrentMove.moveType == Move.Evolve)
+					else if(moveType.moveType == Move.Evolve)
 					{
-						cells[i, j] = cells[i, j].EvolveTo(cells[i, j].GetCurrentMove.evolveTo);
+						cells[i, j] = cells[i, j].EvolveTo(moveType.evolveTo);
 					}
-					else if(cells[i, j].GetCurrentMove.moveType == Move.Split)
+					else if(moveType.moveType == Move.Split)
 					{
 						bool spawned = false;
 						for(int k = i - 1; k <= i + 1; k++){

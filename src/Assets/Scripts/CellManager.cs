@@ -199,7 +199,7 @@ public class CellManager : MonoBehaviour
 		}
 	}
 	
-	public void setDefaultMoveType(bool cPlayer)
+	public void setDefaultMoveType(bool cPlayer = true)
 	{
 		isPlayerMove = cPlayer;
 		if(cPlayer==playerCell && canSplit()) currentMove = new MoveType(Move.Split,0,0,null);

@@ -9,7 +9,7 @@ public struct MoveType
 	public int actionY;
 	public Cell evolveTo;
 	
-	public MoveType(Move mType, int x, int y, Cell evo)
+	public MoveType(Move mType, int x, int y, Cell evo = null)
 	{
 		moveType = mType;
 		actionX = x; actionY = y;
