@@ -21,7 +21,7 @@ public static class Example
 		while(!PlayerLoop.quit && (line = Console.ReadLine()) != null){
 			try {
 				Run(line);
-			} catch(FormatException) {
+			} catch(Exception e) when(e is FormatException || e is IndexOutOfRangeException) {
 				Console.WriteLine("commands: click X Y, press CAPTION, type TEXT, wait SECONDS");
 			}
 			Console.Write(Screen());

@@ -67,6 +67,7 @@ public class Animm
     public void setFrame(int n)
     {
         currFrame = n;
+        animDir = 1;
     }
 
     public void setFrameCount(int n)

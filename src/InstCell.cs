@@ -148,14 +148,15 @@ public class InstCell : MonoBehaviour
                     newcell = g;
                 t++;
             }
-
+            usedCells.Remove(newcell);
 
             CellHolder.instantiateNewCell(newcell.x, newcell.y, toInst1, true);
 
             GridPosition[] pop = CellHolder.AvailableCells(newcell.x, newcell.y, 1);
             foreach (GridPosition g in pop)
-                usedCells.Add(g);
-            usedCellsCount += pop.Length;
+                if (!usedCells.Contains(g))
+                    usedCells.Add(g);
+            usedCellsCount = usedCells.Count;
 
         }
 
@@ -181,7 +182,7 @@ public class InstCell : MonoBehaviour
             int usedCellsCountOponent = 0;
             usedCellsCountOponent += temp1.Length;
 
-            for (int j = 0; j < numCell; j++)
+            for (int j = 0; j < numCell && usedCellsCountOponent > 0; j++)
             {
                 int rand = Random.Range(0, usedCellsCountOponent);
                 GridPosition newcell1 = new GridPosition(-1, -1);
@@ -193,13 +194,14 @@ public class InstCell : MonoBehaviour
                         newcell1 = g;
                     l++;
                 }
-
+                usedCellsOponent.Remove(newcell1);
 
                 CellHolder.instantiateNewCell(newcell1.x, newcell1.y, toInst2, false, CellHolder.compAI[Random.Range(0, CellHolder.compAI.Length)]);
                 GridPosition[] pop1 = CellHolder.AvailableCells(newcell1.x, newcell1.y, 1);
                 foreach (GridPosition g in pop1)
-                    usedCellsOponent.Add(g);
-                usedCellsCountOponent += pop1.Length;
+                    if (!usedCellsOponent.Contains(g))
+                        usedCellsOponent.Add(g);
+                usedCellsCountOponent = usedCellsOponent.Count;
 
             }
 
@@ -220,12 +222,13 @@ public class InstCell : MonoBehaviour
             GridPosition[] temp5 = CellHolder.AvailableCells(centerX, centerY, 20);
 
             foreach (GridPosition g in temp5)
-                usedCellsOxygen.Add(g);
-            usedCellsCountOxygen += temp5.Length;
+                if (!CellHolder.oxygenExists[g.y, g.x])
+                    usedCellsOxygen.Add(g);
+            usedCellsCountOxygen = usedCellsOxygen.Count;
 
             int random = Random.Range(0, usedCellsCountOxygen);
             int t = 0;
-            foreach (GridPosition g in temp5)
+            foreach (GridPosition g in usedCellsOxygen)
             {
                 if (t == random)
                 {

@@ -137,5 +137,8 @@ public class BoardTests
 		Assert.Equal("Toxin", CellHolder.getCell(0, 0).CellStats.cellName);
 		Assert.Null(CellHolder.getCell(12, 18));
 		Assert.Equal("Bacterium", CellHolder.getCell(11, 17).CellStats.cellName);
+		CellHolder.emptyCell(12, 12).DestroyCell();
+		CellHolder.emptyCell(0, 0).DestroyCell();
+		CellHolder.updateEverything(true);
 	}
 }

@@ -85,12 +85,17 @@ public class JobTests
 	{
 		NewGame();
 		int corners = new[] { 0, 23 }.Sum(x => new[] { 0, 23 }.Count(y => CellHolder.getCell(x, y)?.CellType == Example.virus));
-		Assert.InRange(Cells(true).Count, 1, 5);
+		Assert.Equal(5, Cells(true).Count);
 		Assert.All(Cells(true), cell => { Assert.InRange(cell.X, 5, 16); Assert.InRange(cell.Y, 5, 16); });
 		Assert.InRange(corners, 2, 4);
 		Assert.InRange(Cells(false).Count(cell => cell.CellType == Example.bacterium), 4, 9);
 		Assert.InRange(CellHolder.oxygens.Count, 2, 3);
+		Assert.Equal(CellHolder.oxygens.Count, CellHolder.oxygens.Select(o => o.transform.position).Distinct().Count());
 		Assert.Contains("Player\r\nplaying", PlayerLoop.drawn);
+		Example.Run("type 30");
+		Example.Run("press New game");
+		Assert.Equal(77, Cells(true).Count);
+		Assert.InRange(Cells(false).Count(cell => cell.CellType == Example.virus), 158, 160); // 2, 3 or 4 colonies of 157 / colonies + 1
 	}
 
 	[Fact]
@@ -109,10 +114,11 @@ public class JobTests
 	public void QuitEndsTheProgram()
 	{
 		StringWriter output = new StringWriter();
-		Console.SetIn(new StringReader("wait 2.6\npress Quit\nwait 1\n"));
+		Console.SetIn(new StringReader("wait 2.6\nclick 5\npress Quit\nwait 1\n"));
 		Console.SetOut(output);
 		Example.Main();
-		Assert.Equal(2, Regex.Matches(output.ToString(), "== scene").Count);
+		Assert.Equal(3, Regex.Matches(output.ToString(), "== scene").Count);
+		Assert.Contains("commands: click X Y", output.ToString());
 	}
 
 	[Fact]

@@ -565,7 +565,7 @@ public static class CellHolder {
 							cells[i, j].setNewCMove(new MoveType(Move.Evolve, 0, 0, newCell));
 							movedBool = true;
 						}
-						if(tends[k].moveType == CompMove.Attack)
+						if(tends[k].moveType == CompMove.Attack && anyCellsAlive())
 						{
 							GridPosition closest = getClosestPlayer(i, j);
 							GridPosition[] availCells = AvailableCells(closest.y, closest.x);
