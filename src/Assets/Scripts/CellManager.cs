@@ -22,7 +22,7 @@ public class CellManager : MonoBehaviour
 	private GameObject animObject;
 	
 	private GameObject[] glowsArr;
-	private GameObject bla;
+	private GameObject cellGlow;
 	
 	// Use this for initialization
 	void Start ()
@@ -69,14 +69,14 @@ public class CellManager : MonoBehaviour
 	public bool getUpgrade(bool supply, out Cell upg)
 	{
 		System.Collections.Generic.List<Cell> newLst = new System.Collections.Generic.List<Cell>();
-		for(int x=0; x<cellStats.connectedCells.Length; x++){
+		for(int i=0; i<cellStats.connectedCells.Length; i++){
 			
-			if(supply && cellStats.connectedCells[x].supplyAdd>0){
-				upg = cellStats.connectedCells[x];
+			if(supply && cellStats.connectedCells[i].supplyAdd>0){
+				upg = cellStats.connectedCells[i];
 				return true;
 			}
-			if(!supply && cellStats.connectedCells[x].supplyAdd==0){
-				newLst.Add(cellStats.connectedCells[x]);
+			if(!supply && cellStats.connectedCells[i].supplyAdd==0){
+				newLst.Add(cellStats.connectedCells[i]);
 			}
 				
 		}
@@ -116,29 +116,28 @@ public class CellManager : MonoBehaviour
 				if(GUI.Button(new Rect(1020,480,240,30),"Split Cell")){
 					setNewCMove(new MoveType(Move.Split,0,0,null));
 				}
-				for(int x=0; x<cellStats.connectedCells.Length; x++){
+				for(int i=0; i<cellStats.connectedCells.Length; i++){
 					int toBeUsed = CellHolder.totalSupply(playerCell)-CellHolder.usedSupply(playerCell);
 					if(toBeUsed<0) toBeUsed = 0;
-					GUI.enabled = toBeUsed >= cellStats.connectedCells[x].supplyCost;
-					if(GUI.Button(new Rect(1020,530+x*40,240,30),"Evolve To "+cellStats.connectedCells[x].cellName+" (supply: "+cellStats.connectedCells[x].supplyCost+")")){
-						setNewCMove(new MoveType(Move.Evolve,0,0,cellStats.connectedCells[x]));
+					GUI.enabled = toBeUsed >= cellStats.connectedCells[i].supplyCost;
+					if(GUI.Button(new Rect(1020,530+i*40,240,30),"Evolve To "+cellStats.connectedCells[i].cellName+" (supply: "+cellStats.connectedCells[i].supplyCost+")")){
+						setNewCMove(new MoveType(Move.Evolve,0,0,cellStats.connectedCells[i]));
 					}
 				}
 				if(currentMove.moveType==Move.Move){
 					int xx = currentMove.actionX; int yy = currentMove.actionY;
-					Vector3 pos = new Vector3((-345+xx*30)*0.1f,(-345 +(23-yy)*30)*0.1f,0f);
-					for(int x=0; x<glowsArr.Length; x++){
-						Vector3 tmpV = glowsArr[x].transform.position;
-						if(tmpV.x == pos.x && glowsArr[x].transform.position.y == pos.y){
-							(glowsArr[x].renderer as SpriteRenderer).color = Color.red;
+					Vector3 pos = new Vector3((-345+xx*CellHolder.fieldSize)*CellHolder.scale,(-345 +(23-yy)*CellHolder.fieldSize)*CellHolder.scale,0f);
+					for(int i=0; i<glowsArr.Length; i++){
+						if(glowsArr[i].transform.position.x == pos.x && glowsArr[i].transform.position.y == pos.y){
+							(glowsArr[i].renderer as SpriteRenderer).color = Color.red;
 						}else{
-							(glowsArr[x].renderer as SpriteRenderer).color = Color.white;
+							(glowsArr[i].renderer as SpriteRenderer).color = Color.white;
 						}
 						
 					}
 				}else{
-					for(int x=0; x<glowsArr.Length; x++){
-						(glowsArr[x].renderer as SpriteRenderer).color = Color.white;
+					for(int i=0; i<glowsArr.Length; i++){
+						(glowsArr[i].renderer as SpriteRenderer).color = Color.white;
 					}
 				}
 			}
@@ -164,17 +163,17 @@ public class CellManager : MonoBehaviour
 				animObject = (GameObject)Instantiate(cellStats.animObject);
 				if(CanMakeMove()){
 					GridPosition[] tmpPos = CellHolder.AvailableCells(x,y);
-					Vector3 pos = new Vector3((-345+x*30)*0.1f,(-345 +(23-y)*30)*0.1f,0f);
-					bla = (GameObject)Instantiate(cellStats.glowObject, pos, Quaternion.identity);
-					(bla.renderer as SpriteRenderer).color = Color.red;
+					Vector3 pos = new Vector3((-345+x*CellHolder.fieldSize)*CellHolder.scale,(-345 +(23-y)*CellHolder.fieldSize)*CellHolder.scale,0f);
+					cellGlow = (GameObject)Instantiate(cellStats.glowObject, pos, Quaternion.identity);
+					(cellGlow.renderer as SpriteRenderer).color = Color.red;
 					if(playerCell){
 						glowsArr = new GameObject[tmpPos.Length];
 						if(cellStats.glowObject!=null){
-							for(int x=0; x<tmpPos.Length; x++){
-								int xx = tmpPos[x].x;
-								int yy = 23-tmpPos[x].y;
-								Vector3 pos2 = new Vector3((-345+xx*30)*0.1f,(-345 +yy*30)*0.1f,0f);
-								glowsArr[x] = (GameObject)Instantiate(cellStats.glowObject, pos2, Quaternion.identity);
+							for(int i=0; i<tmpPos.Length; i++){
+								int xx = tmpPos[i].x;
+								int yy = 23-tmpPos[i].y;
+								Vector3 pos2 = new Vector3((-345+xx*CellHolder.fieldSize)*CellHolder.scale,(-345 +yy*CellHolder.fieldSize)*CellHolder.scale,0f);
+								glowsArr[i] = (GameObject)Instantiate(cellStats.glowObject, pos2, Quaternion.identity);
 							}
 						}
 					}
@@ -182,10 +181,10 @@ public class CellManager : MonoBehaviour
 			}else{
 				Destroy(animObject);
 				if(glowsArr!=null)
-				for(int x=0; x<glowsArr.Length; x++){
-					Destroy(glowsArr[x]);
+				for(int i=0; i<glowsArr.Length; i++){
+					Destroy(glowsArr[i]);
 				}
-				if(bla!=null) Destroy(bla);
+				if(cellGlow!=null) Destroy(cellGlow);
 			}
 		}
 	}
@@ -209,8 +208,8 @@ public class CellManager : MonoBehaviour
 	{
 		bool moveOK = false;
 		GridPosition[] tmpPos = CellHolder.AvailableCells(x,y);
-		for(int x=0;x<tmpPos.Length; x++){
-			if(tmpPos[x].x==nX && tmpPos[x].y == nY) moveOK = true;
+		for(int i=0;i<tmpPos.Length; i++){
+			if(tmpPos[i].x==nX && tmpPos[i].y == nY) moveOK = true;
 		}
 		
 		if(!playerCell && !forceMove) moveOK = false;
