@@ -14,7 +14,7 @@ public class InstCell : MonoBehaviour
 
     public GameObject organ;
     private int lvl = 1;
-    private string tekst = "1";
+    private string levelText = "1";
 
     private bool showError;
     private float time;
@@ -24,7 +24,7 @@ public class InstCell : MonoBehaviour
     private void addOxygen(int x, int y)
     {
         GameObject newOxygen = (GameObject)Instantiate(baseOxygen);
-        newOxygen.transform.position = new Vector3((-345 + x * 30) * 0.1f, (-345 + (23 - y) * 30) * 0.1f, 0);
+        newOxygen.transform.position = new Vector3((-345 + x * CellHolder.fieldSize) * CellHolder.scale, (-345 + (23 - y) * CellHolder.fieldSize) * CellHolder.scale, 0);
         CellHolder.oxygens.Add(newOxygen);
         CellHolder.oxygenExists[y, x] = true;
     }
@@ -43,15 +43,15 @@ public class InstCell : MonoBehaviour
         {
             AnimationGroup animOrgan = organ.GetComponentInChildren<AnimationGroup>();
 
-            int g = CellHolder.usedSupply(true) / organLvlScale;
+            int organFrame = CellHolder.usedSupply(true) / organLvlScale;
 
-            g = Mathf.Clamp(g, 0, 4);
+            organFrame = Mathf.Clamp(organFrame, 0, 4);
 
-            animOrgan.animacije[0].setFrame(g);
+            animOrgan.animacije[0].setFrame(organFrame);
 
             if (!CellHolder.plMoveAtm)
             {
-                if (g == 4)
+                if (organFrame == 4)
                 {
                     CellHolder.Clear();
                     Application.LoadLevel("victory");
@@ -77,13 +77,13 @@ public class InstCell : MonoBehaviour
 
         tempStyle.alignment = TextAnchor.MiddleCenter;
         GUI.Label(new Rect(20, 540, 210, 30), "Level:");
-        tekst = GUI.TextField(new Rect(210, 540, 50, 30), tekst, tempStyle);
+        levelText = GUI.TextField(new Rect(210, 540, 50, 30), levelText, tempStyle);
 
 
         if (GUI.Button(new Rect(20, 580, 240, 30), "New game"))
         {
 
-            if (!int.TryParse(tekst, out lvl))
+            if (!int.TryParse(levelText, out lvl))
                 lvl = 0;
 
             if (lvl < 101 && lvl > 0)
@@ -119,26 +119,24 @@ public class InstCell : MonoBehaviour
         CellHolder.Clear();
         CellHolder.Init();
 
-        int critCell = n / 4;
-        int ostatakCell = n / 2;
+        int numPlayerCells = n / 4;
+        int numComputerCells = n / 2;
 
-        int centerX = Random.Range(organLvlScale, 12);
-        int centerY = Random.Range(organLvlScale, 12);
+        int centerX = Random.Range(10, 12);
+        int centerY = Random.Range(10, 12);
 
         ArrayList usedCells = new ArrayList();
 
-        int usedCellsCount = 0;
-        GridPosition[] temp = CellHolder.AvailableCells(centerX, centerY, 1);
+        GridPosition[] centerNeighbours = CellHolder.AvailableCells(centerX, centerY, 1);
 
-        foreach (GridPosition g in temp)
+        foreach (GridPosition g in centerNeighbours)
             usedCells.Add(g);
-        usedCellsCount += temp.Length;
+        int usedCellsCount = centerNeighbours.Length;
  
-        for (int i = 1; i < critCell; i++)
+        for (int i = 1; i < numPlayerCells; i++)
         {
             int random = Random.Range(0, usedCellsCount);
-            GridPosition newcell;
-            newcell = new GridPosition();
+            GridPosition newcell = new GridPosition();
             int t = 0;
 
 
@@ -152,8 +150,8 @@ public class InstCell : MonoBehaviour
 
             CellHolder.instantiateNewCell(newcell.x, newcell.y, toInst1, true);
 
-            GridPosition[] pop = CellHolder.AvailableCells(newcell.x, newcell.y, 1);
-            foreach (GridPosition g in pop)
+            GridPosition[] neighbours = CellHolder.AvailableCells(newcell.x, newcell.y, 1);
+            foreach (GridPosition g in neighbours)
                 if (!usedCells.Contains(g))
                     usedCells.Add(g);
             usedCellsCount = usedCells.Count;
@@ -163,7 +161,7 @@ public class InstCell : MonoBehaviour
         int[,] coords = { { 0, 0 }, { 23, 0 }, { 23, 23 }, { 0, 23 } };
 
         int numStem = Random.Range(2, 5);
-        int numCell = ostatakCell / numStem;
+        int numCell = numComputerCells / numStem;
 
         int cornerStart = Random.Range(0, 4);
         int corner = cornerStart;
@@ -175,30 +173,29 @@ public class InstCell : MonoBehaviour
 
 
             CellHolder.instantiateNewCell(coords[corner, 0], coords[corner, 1], toInst2, false, CellHolder.compAI[ Random.Range(0, CellHolder.compAI.Length)]);
-            GridPosition[] temp1 = CellHolder.AvailableCells(coords[corner, 0], coords[corner, 1], 1);
-            foreach (GridPosition g in temp1)
+            GridPosition[] cornerNeighbours = CellHolder.AvailableCells(coords[corner, 0], coords[corner, 1], 1);
+            foreach (GridPosition g in cornerNeighbours)
                 usedCellsOponent.Add(g);
 
-            int usedCellsCountOponent = 0;
-            usedCellsCountOponent += temp1.Length;
+            int usedCellsCountOponent = cornerNeighbours.Length;
 
             for (int j = 0; j < numCell && usedCellsCountOponent > 0; j++)
             {
-                int rand = Random.Range(0, usedCellsCountOponent);
-                GridPosition newcell1 = new GridPosition(-1, -1);
-                int l = 0;
+                int random = Random.Range(0, usedCellsCountOponent);
+                GridPosition newcell = new GridPosition(-1, -1);
+                int t = 0;
 
                 foreach (GridPosition g in usedCellsOponent)
                 {
-                    if (l == rand)
-                        newcell1 = g;
-                    l++;
+                    if (t == random)
+                        newcell = g;
+                    t++;
                 }
-                usedCellsOponent.Remove(newcell1);
+                usedCellsOponent.Remove(newcell);
 
-                CellHolder.instantiateNewCell(newcell1.x, newcell1.y, toInst2, false, CellHolder.compAI[Random.Range(0, CellHolder.compAI.Length)]);
-                GridPosition[] pop1 = CellHolder.AvailableCells(newcell1.x, newcell1.y, 1);
-                foreach (GridPosition g in pop1)
+                CellHolder.instantiateNewCell(newcell.x, newcell.y, toInst2, false, CellHolder.compAI[Random.Range(0, CellHolder.compAI.Length)]);
+                GridPosition[] neighbours = CellHolder.AvailableCells(newcell.x, newcell.y, 1);
+                foreach (GridPosition g in neighbours)
                     if (!usedCellsOponent.Contains(g))
                         usedCellsOponent.Add(g);
                 usedCellsCountOponent = usedCellsOponent.Count;
@@ -213,18 +210,17 @@ public class InstCell : MonoBehaviour
         int rememberX = centerX;
         int rememberY = centerY;
 
-        int oxy = Random.Range(2, 4);
+        int numOxygen = Random.Range(2, 4);
 
-        for (int i = 0; i < oxy; i++)
+        for (int i = 0; i < numOxygen; i++)
         {
             ArrayList usedCellsOxygen = new ArrayList();
-            int usedCellsCountOxygen = 0;
-            GridPosition[] temp5 = CellHolder.AvailableCells(centerX, centerY, 20);
+            GridPosition[] nearby = CellHolder.AvailableCells(centerX, centerY, 20);
 
-            foreach (GridPosition g in temp5)
+            foreach (GridPosition g in nearby)
                 if (!CellHolder.oxygenExists[g.y, g.x])
                     usedCellsOxygen.Add(g);
-            usedCellsCountOxygen = usedCellsOxygen.Count;
+            int usedCellsCountOxygen = usedCellsOxygen.Count;
 
             int random = Random.Range(0, usedCellsCountOxygen);
             int t = 0;
@@ -243,21 +239,15 @@ public class InstCell : MonoBehaviour
         centerX = rememberX;
         centerY = rememberY;
 
-        int nmn = Random.Range(4, organLvlScale);
+        int numMonsters = Random.Range(4, 10);
 
-        for (int i = 0; i < nmn; i++)
+        for (int i = 0; i < numMonsters; i++)
         {
-            ArrayList usedCellsMonsters = new ArrayList();
-            int usedCellsCountMonster = 0;
-            GridPosition[] temp4 = CellHolder.AvailableCells(centerX, centerY, 20);
+            GridPosition[] nearby = CellHolder.AvailableCells(centerX, centerY, 20);
 
-            foreach (GridPosition g in temp4)
-                usedCellsMonsters.Add(g);
-            usedCellsCountMonster += temp4.Length;
-
-            int random = Random.Range(0, usedCellsCountMonster);
+            int random = Random.Range(0, nearby.Length);
             int t = 0;
-            foreach (GridPosition g in temp4)
+            foreach (GridPosition g in nearby)
             {
                 if (t == random)
                 {
