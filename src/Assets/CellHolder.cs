@@ -526,12 +526,12 @@ public static class CellHolder {
 					AIBehaviour curBehaviour = cells[i, j].GetCurrentBehaviour();
 					int moves = AvailableCells(j, i).Length;
 					MoveTendecy[] tends = new MoveTendecy[4];
-					int curSupply = totalSupply(false, cells[i, j].GetCurrentBehaviour()) + extraSupply;
-					int totSupply = usedSupply(false, cells[i, j].GetCurrentBehaviour());
+					int supplyTotal = totalSupply(false, cells[i, j].GetCurrentBehaviour()) + extraSupply;
+					int supplyUsed = usedSupply(false, cells[i, j].GetCurrentBehaviour());
 					tends[0] = new MoveTendecy((1 - Mathf.Clamp01((countDuplicateble(curBehaviour) + count)/10f)) * 50 * curBehaviour.splitTendency, CompMove.Split);
-					tends[1] = new MoveTendecy(((1 - Mathf.Clamp01(curSupply - totSupply))*100 + (1 - Mathf.Clamp01((curSupply - totSupply)/10f))*30 + (moves/8f)*6)*curBehaviour.additionalSupplyTendency, CompMove.Supply);
+					tends[1] = new MoveTendecy(((1 - Mathf.Clamp01(supplyTotal - supplyUsed))*100 + (1 - Mathf.Clamp01((supplyTotal - supplyUsed)/10f))*30 + (moves/8f)*6)*curBehaviour.additionalSupplyTendency, CompMove.Supply);
 					tends[2] = new MoveTendecy((cells[i, j].CellStats.damage/2f * 100)*curBehaviour.attackTendency, CompMove.Attack);
-					tends[3] = new MoveTendecy(((curSupply - totSupply) * 5 - (moves/8f) * 0.5f)*curBehaviour.upgradeTendecy, CompMove.Upgrade);
+					tends[3] = new MoveTendecy(((supplyTotal - supplyUsed) * 5 - (moves/8f) * 0.5f)*curBehaviour.upgradeTendecy, CompMove.Upgrade);
 					for(int k = 0; k < 4; k++)
 					{
 						for(int l = k + 1; l < 4; l++)
