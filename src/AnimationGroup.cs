@@ -59,9 +59,9 @@ public class Animm
 
     public Animm() { count++; }
 
-    public void setGO(GameObject gg)
+    public void setGO(GameObject owner)
     {
-        go = gg;
+        go = owner;
     }
 
     public void setFrame(int n)

@@ -12,7 +12,7 @@ public class ClickEventGrid : MonoBehaviour {
 	void Update () {
 		if(Input.GetMouseButtonDown(0)){
 			bool moveOK;
-			GridPosition tmpPos = GetPositionInGrid((Vector2)Input.mousePosition, out moveOK);
+			GridPosition tmpPos = GetPositionInGrid(Input.mousePosition, out moveOK);
 			if(moveOK){
 				CellHolder.OnClick(tmpPos);
 			}
@@ -22,12 +22,12 @@ public class ClickEventGrid : MonoBehaviour {
 	private GridPosition GetPositionInGrid(Vector2 mousePos, out bool okPos)
 	{
 		okPos=true;
-		int x = Mathf.FloorToInt((mousePos.x-280)/30);
-		int y = (int)((Screen.height-mousePos.y)/30);
+		int x = Mathf.FloorToInt((mousePos.x-CellHolder.offset)/CellHolder.fieldSize);
+		int y = (int)((Screen.height-mousePos.y)/CellHolder.fieldSize);
 		if(x<0) okPos=false;
 		if(y<0) okPos=false;
-		if(x>=24) okPos=false;
-		if(y>=24) okPos=false;
+		if(x>=CellHolder.gridSize) okPos=false;
+		if(y>=CellHolder.gridSize) okPos=false;
 		return new GridPosition(x,y);
 	}
 }
