@@ -481,15 +481,15 @@ public static class CellHolder {
 		return val;
 	}
 
-	// Method that returns closest player cell position
-	public static GridPosition getClosestPlayer(int pX, int pY)
+	// Method that returns closest player cell position, its row in x and its column in y
+	public static GridPosition getClosestPlayer(int row, int col)
 	{
 		float dist = -1;
 		GridPosition val = new GridPosition(0, 0);
 		for(int i = 0; i < gridSize; i++){
 			for(int j = 0; j < gridSize; j++){
 				if(cells[i, j] != null && cells[i, j].PlayerCell){
-					float d = Mathf.Sqrt((i - pX)*(i - pX) + (j - pY)*(j - pY));
+					float d = Mathf.Sqrt((i - row)*(i - row) + (j - col)*(j - col));
 					if(dist < 0 || dist > d)
 					{
 						val = new GridPosition(i, j);
